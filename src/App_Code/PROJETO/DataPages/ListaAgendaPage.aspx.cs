@@ -810,7 +810,7 @@ namespace PROJETO.DataPages {
                     try {
                         if (((GetGridProvider(Grid).DataProvider.FiltroAtual != null)
                                     && (GetGridProvider(Grid).DataProvider.FiltroAtual.Trim().Length > 0))) {
-                            GetGridProvider(Grid).DataProvider.FiltroAtual = ((("(" 
+                            GetGridProvider(Grid).DataProvider.FiltroAtual = ((("((" 
                                             + (GetGridProvider(Grid).DataProvider.FiltroAtual + (") AND (" + (base.Dao.PoeColAspas("Data") + (" >= " + (base.Dao.ToSql(new COMPONENTS.Data.DateField("", base.Dao.DateFormat, PROJETO.EnvironmentVariable.ActualDate).GetFormattedValue().ToString(), COMPONENTS.Data.FieldType.Date, true) + ")"))))))) 
                                         + ")");
                         }

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using COMPONENTS.Data;
+using PROJETO.DataPages;
+using Telerik.Web.UI;
+
+namespace PROJETO.DataProviders
+{
+	public class GeneralProvider
+	{
+		public GeneralDataPage BasePage;
+		public GeneralDataProvider DataProvider;
+		public GeneralProvider MainProvider;
+		public Dictionary<string, object> AliasVariables = new Dictionary<string, object>();
+		public GeneralErrorList PageErrors;
+		public event Action<GeneralProvider, GeneralDataProviderItem> SetRelationFields;
+
+		public GeneralProvider(GeneralDataPage BasePage, GeneralDataProvider DataProvider)
+		{
+			this.BasePage = BasePage;
+			this.DataProvider = DataProvider;
+		}
+
+		public GeneralDataProviderItem GetDataProviderItem()
+		{
+			return DataProvider.CreateItem();
+		}
+
+		public GeneralDataProviderItem GetDataProviderItem(GeneralDataProvider Provider)
+		{
+			return Provider.CreateItem();
+		}
+
+		public void Validate(GeneralDataProviderItem Item)
+		{
+			Item.Errors.Clear();
+			foreach (string Alias in Item.RequiredFields.Where(a => Item[a].GetValue() == null))
+				Item.Errors.Add(Alias, Alias + " não pode ser vazio!");
+		}
+
+		public void InitializeAlias(GeneralDataProviderItem Item)
+		{
+			AliasVariables = Item.Fields.ToDictionary(f => f.Key + "Field", f => f.Value.GetValue());
+		}
+
+		public void RaiseSetRelationFields(GeneralProvider Provider, GeneralDataProviderItem Item)
+		{
+			if (SetRelationFields != null)
+				SetRelationFields(Provider, Item);
+		}
+
+		protected void Store(GeneralDataProviderItem Item, Action<GeneralDataProviderItem> Operation)
+		{
+			if (Item.Errors.Count == 0)
+			{
+				try
+				{
+					Operation(Item);
+					return;
+				}
+				catch (Exception ex)
+				{
+					Item.Errors.Add("Error", ex.Message);
+				}
+			}
+			PageErrors = Item.Errors;
+		}
+
+		public GeneralDataProviderItem GetComboItem(GeneralDataProvider Provider, string Value)
+		{
+			return Provider.SelectItem(new System.Collections.Hashtable { { Provider.KeyField, Value } });
+		}
+
+		public string GetItemText(GeneralDataProvider Provider, GeneralDataProviderItem Item)
+		{
+			return Item[Provider.TextField].GetFormattedValue();
+		}
+
+		public object GetItemValue(GeneralDataProvider Provider, GeneralDataProviderItem Item)
+		{
+			return Item[Provider.KeyField].GetValue();
+		}
+
+		public bool FillCombo(GeneralDataProvider Provider, RadComboBox Combo, int NumberOfItems, string Text, bool AllowFilter)
+		{
+			Provider.FiltroAtual = AllowFilter && !String.IsNullOrEmpty(Text) ? Provider.Dao.PoeColAspas(Provider.TextField) + " LIKE " + Provider.Dao.ToSql(Text + "%", FieldType.Text, true) : "";
+			Provider.OrderBy = Provider.Dao.PoeColAspas(Provider.TextField);
+			foreach (DataRow Row in Provider.SelectAllItems().Rows.Cast<DataRow>().Skip(NumberOfItems))
+				Combo.Items.Add(new RadComboBoxItem(Row[Provider.TextField].ToString(), Row[Provider.KeyField].ToString()));
+			return true;
+		}
+	}
+}

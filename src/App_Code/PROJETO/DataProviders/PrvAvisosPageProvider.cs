@@ -1,0 +1,18 @@
+using PROJETO.DataClasses;
+using PROJETO.DataPages;
+using PROJETO.DataSources;
+
+namespace PROJETO.DataProviders
+{
+	public class PrvAvisosPageProvider : GeneralProvider
+	{
+		public GeneralDataProvider CBDistritoProvider;
+
+		public PrvAvisosPageProvider(GeneralDataPage BasePage) : base(BasePage, null)
+		{
+			MainProvider = new AvisosProvider(BasePage);
+			BasePage.DataProvider = MainProvider.DataProvider;
+			CBDistritoProvider = new DistritoDataProvider(BasePage.Dao);
+		}
+	}
+}

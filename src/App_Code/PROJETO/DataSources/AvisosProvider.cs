@@ -1,0 +1,13 @@
+using PROJETO.DataClasses;
+using PROJETO.DataPages;
+using PROJETO.DataProviders;
+
+namespace PROJETO.DataSources
+{
+	public class AvisosProvider : GeneralProvider
+	{
+		public AvisosProvider(GeneralDataPage BasePage) : base(BasePage, new AvisosDataProvider(BasePage.Dao))
+		{
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using PROJETO.DataClasses;
+using PROJETO.DataPages;
+using PROJETO.DataProviders;
+
+namespace PROJETO.DataSources
+{
+	public class EventosProvider : GeneralProvider
+	{
+		public EventosProvider(GeneralDataPage BasePage) : base(BasePage, new EventosDataProvider(BasePage.Dao))
+		{
+		}
+	}
+}

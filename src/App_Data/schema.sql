@@ -1,0 +1,27 @@
+CREATE TABLE IF NOT EXISTS distrito (
+	id INT AUTO_INCREMENT PRIMARY KEY,
+	nome VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS eventos (
+	id INT AUTO_INCREMENT PRIMARY KEY,
+	Data DATE NOT NULL,
+	Horario VARCHAR(20),
+	Evento VARCHAR(200) NOT NULL,
+	Local VARCHAR(200),
+	Distrito INT,
+	Mes INT,
+	Ano INT,
+	Objetivo TEXT,
+	Publico VARCHAR(45),
+	Numero INT,
+	Funcao VARCHAR(100)
+);
+
+CREATE TABLE IF NOT EXISTS avisos (
+	codAviso INT AUTO_INCREMENT PRIMARY KEY,
+	Distrito INT,
+	Data DATE NOT NULL UNIQUE,
+	conteudo TEXT,
+	avisos TEXT
+);

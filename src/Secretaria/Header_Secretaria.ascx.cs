@@ -1,0 +1,6 @@
+namespace PROJETO
+{
+	public class Header_Secretaria : System.Web.UI.UserControl
+	{
+	}
+}

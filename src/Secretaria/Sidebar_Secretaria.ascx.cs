@@ -1,0 +1,6 @@
+namespace PROJETO
+{
+	public class Sidebar_Secretaria : System.Web.UI.UserControl
+	{
+	}
+}
