@@ -637,6 +637,7 @@ namespace Telerik.Web.UI
 			HttpResponse response = Page.Response;
 			response.Clear();
 			response.ContentType = "text/csv";
+			response.Charset = "utf-8";
 			response.AddHeader("Content-Disposition", "attachment; filename=" + ExportSettings.FileName + ".csv");
 			response.Write(csv.ToString());
 			response.End();

@@ -4,6 +4,7 @@
 <!DOCTYPE html>
 <html>
 <head id="Head1" runat="server">
+	<meta charset="utf-8" />
 	<title>Agenda</title>
 	<script type="text/javascript">
 		function NavigateBrowser(url) { window.location.href = url; }

@@ -18,24 +18,19 @@ namespace PROJETO.DataProviders
 
 		public void InsertItem(GeneralDataPage Page, string GridId, Hashtable NewValues)
 		{
-			PageErrors = null;
 			GridData = NewValues;
-			DataProvider.Item = GetDataProviderItem();
-			Store(Page.LoadItemFromGridControl(true, GridId), DataProvider.InsertItem);
+			InsertLoadedItem(() => Page.LoadItemFromGridControl(true, GridId));
 		}
 
 		public void UpdateItem(GeneralDataPage Page, string GridId, Hashtable NewValues, Hashtable OldValues)
 		{
-			PageErrors = null;
 			GridData = NewValues;
-			DataProvider.Item = DataProvider.SelectItem(OldValues);
-			Store(Page.LoadItemFromGridControl(true, GridId), DataProvider.UpdateItem);
+			UpdateLoadedItem(OldValues, () => Page.LoadItemFromGridControl(true, GridId));
 		}
 
 		public void DeleteItem(GeneralDataPage Page, string GridId, Hashtable Values, Hashtable OldValues)
 		{
-			PageErrors = null;
-			Store(DataProvider.SelectItem(OldValues), DataProvider.DeleteItem);
+			DeleteStoredItem(OldValues);
 		}
 	}
 }

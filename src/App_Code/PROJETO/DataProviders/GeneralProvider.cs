@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -68,9 +69,29 @@ namespace PROJETO.DataProviders
 			PageErrors = Item.Errors;
 		}
 
+		protected void InsertLoadedItem(Func<GeneralDataProviderItem> LoadItem)
+		{
+			PageErrors = null;
+			DataProvider.Item = GetDataProviderItem();
+			Store(LoadItem(), DataProvider.InsertItem);
+		}
+
+		protected void UpdateLoadedItem(Hashtable OldValues, Func<GeneralDataProviderItem> LoadItem)
+		{
+			PageErrors = null;
+			DataProvider.Item = DataProvider.SelectItem(OldValues);
+			Store(LoadItem(), DataProvider.UpdateItem);
+		}
+
+		protected void DeleteStoredItem(Hashtable OldValues)
+		{
+			PageErrors = null;
+			Store(DataProvider.SelectItem(OldValues), DataProvider.DeleteItem);
+		}
+
 		public GeneralDataProviderItem GetComboItem(GeneralDataProvider Provider, string Value)
 		{
-			return Provider.SelectItem(new System.Collections.Hashtable { { Provider.KeyField, Value } });
+			return Provider.SelectItem(new Hashtable { { Provider.KeyField, Value } });
 		}
 
 		public string GetItemText(GeneralDataProvider Provider, GeneralDataProviderItem Item)

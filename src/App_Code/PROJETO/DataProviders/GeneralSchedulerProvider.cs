@@ -14,24 +14,19 @@ namespace PROJETO.DataProviders
 
 		public void InsertItem(GeneralDataPage Page, string SchedulerId, Appointment NewAppointment)
 		{
-			PageErrors = null;
 			SchedulerData = NewAppointment;
-			DataProvider.Item = GetDataProviderItem();
-			Store(Page.LoadItemFromSchedulerControl(true, SchedulerId), DataProvider.InsertItem);
+			InsertLoadedItem(() => Page.LoadItemFromSchedulerControl(true, SchedulerId));
 		}
 
 		public void UpdateItem(GeneralDataPage Page, string SchedulerId, Appointment ModifiedAppointment, Hashtable OldValues)
 		{
-			PageErrors = null;
 			SchedulerData = ModifiedAppointment;
-			DataProvider.Item = DataProvider.SelectItem(OldValues);
-			Store(Page.LoadItemFromSchedulerControl(true, SchedulerId), DataProvider.UpdateItem);
+			UpdateLoadedItem(OldValues, () => Page.LoadItemFromSchedulerControl(true, SchedulerId));
 		}
 
 		public void DeleteItem(GeneralDataPage Page, string SchedulerId, Appointment DeletedAppointment, Hashtable OldValues)
 		{
-			PageErrors = null;
-			Store(DataProvider.SelectItem(OldValues), DataProvider.DeleteItem);
+			DeleteStoredItem(OldValues);
 		}
 	}
 }
