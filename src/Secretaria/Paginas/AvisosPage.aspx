@@ -24,7 +24,7 @@
 				<telerik:RadCheckBox ID="RadCheckBox1" runat="server" AutoPostBack="true" Text="Informar distrito" />
 			</p>
 			<p><telerik:RadLabel ID="Label18" runat="server" Text="Data" /> <telerik:RadDateTimePicker ID="DatePicker1" runat="server" /></p>
-			<p><telerik:RadLabel ID="Label21" runat="server" Text="Conteúdo" /><br /><COMPONENTS:GEditor ID="GEditor1" runat="server" Rows="8" Columns="60" /></p>
+			<p><telerik:RadLabel ID="Label21" runat="server" Text="Conteúdo" /><br /><COMPONENTS:GEditor ID="GEditor1" runat="server" /></p>
 			<telerik:RadButton ID="Button18" runat="server" Text="Salvar" CommandName="Save" />
 			<telerik:RadButton ID="ButtonRemove" runat="server" Text="Excluir" CommandName="Remove" />
 		</telerik:RadAjaxPanel>
