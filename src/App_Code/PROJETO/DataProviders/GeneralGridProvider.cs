@@ -7,7 +7,7 @@ namespace PROJETO.DataProviders
 	{
 		public Hashtable GridData;
 
-		public GeneralGridProvider(GeneralDataPage BasePage, GeneralDataProvider DataProvider) : base(BasePage, DataProvider)
+		public GeneralGridProvider(GeneralDataProvider DataProvider) : base(DataProvider)
 		{
 		}
 

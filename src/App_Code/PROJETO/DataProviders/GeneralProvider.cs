@@ -4,23 +4,20 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using COMPONENTS.Data;
-using PROJETO.DataPages;
 using Telerik.Web.UI;
 
 namespace PROJETO.DataProviders
 {
 	public class GeneralProvider
 	{
-		public GeneralDataPage BasePage;
 		public GeneralDataProvider DataProvider;
 		public GeneralProvider MainProvider;
 		public Dictionary<string, object> AliasVariables = new Dictionary<string, object>();
 		public GeneralErrorList PageErrors;
 		public event Action<GeneralProvider, GeneralDataProviderItem> SetRelationFields;
 
-		public GeneralProvider(GeneralDataPage BasePage, GeneralDataProvider DataProvider)
+		public GeneralProvider(GeneralDataProvider DataProvider)
 		{
-			this.BasePage = BasePage;
 			this.DataProvider = DataProvider;
 		}
 

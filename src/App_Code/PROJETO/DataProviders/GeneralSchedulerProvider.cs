@@ -8,7 +8,7 @@ namespace PROJETO.DataProviders
 	{
 		public Appointment SchedulerData;
 
-		public GeneralSchedulerProvider(GeneralDataPage BasePage, GeneralDataProvider DataProvider) : base(BasePage, DataProvider)
+		public GeneralSchedulerProvider(GeneralDataProvider DataProvider) : base(DataProvider)
 		{
 		}
 

@@ -8,7 +8,7 @@ namespace PROJETO.DataProviders
 	{
 		public GeneralDataProvider CBDistritoProvider;
 
-		public PrvAvisosPageProvider(GeneralDataPage BasePage) : base(BasePage, null)
+		public PrvAvisosPageProvider(GeneralDataPage BasePage) : base(null)
 		{
 			MainProvider = new AvisosProvider(BasePage);
 			BasePage.DataProvider = MainProvider.DataProvider;

@@ -9,12 +9,12 @@ namespace PROJETO.DataProviders
 		public GeneralGridProvider ListaAgendaPage_Grid1Provider;
 		public GeneralSchedulerProvider PrvListaAgenda_Scheduler1SchedulerProvider;
 
-		public PrvListaAgendaPageProvider(GeneralDataPage BasePage) : base(BasePage, null)
+		public PrvListaAgendaPageProvider(GeneralDataPage BasePage) : base(null)
 		{
 			MainProvider = new EventosProvider(BasePage);
 			BasePage.DataProvider = MainProvider.DataProvider;
-			ListaAgendaPage_Grid1Provider = new GeneralGridProvider(BasePage, new EventosDataProvider(BasePage.Dao));
-			PrvListaAgenda_Scheduler1SchedulerProvider = new GeneralSchedulerProvider(BasePage, new EventosDataProvider(BasePage.Dao));
+			ListaAgendaPage_Grid1Provider = new GeneralGridProvider(new EventosDataProvider(BasePage.Dao));
+			PrvListaAgenda_Scheduler1SchedulerProvider = new GeneralSchedulerProvider(new EventosDataProvider(BasePage.Dao));
 		}
 	}
 }

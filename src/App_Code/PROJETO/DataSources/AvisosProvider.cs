@@ -6,7 +6,7 @@ namespace PROJETO.DataSources
 {
 	public class AvisosProvider : GeneralProvider
 	{
-		public AvisosProvider(GeneralDataPage BasePage) : base(BasePage, new AvisosDataProvider(BasePage.Dao))
+		public AvisosProvider(GeneralDataPage BasePage) : base(new AvisosDataProvider(BasePage.Dao))
 		{
 		}
 	}

@@ -6,7 +6,7 @@ namespace PROJETO.DataSources
 {
 	public class EventosProvider : GeneralProvider
 	{
-		public EventosProvider(GeneralDataPage BasePage) : base(BasePage, new EventosDataProvider(BasePage.Dao))
+		public EventosProvider(GeneralDataPage BasePage) : base(new EventosDataProvider(BasePage.Dao))
 		{
 		}
 	}
