@@ -196,7 +196,7 @@ namespace PROJETO.DataPages
 		{
 			base.OnLoad(e);
 			if (ViewState["RecordKey"] != null)
-				DataProvider.StartFilter = Dao.PoeColAspas(DataProvider.KeyField) + " = " + Dao.ToSql((string)ViewState["RecordKey"], FieldType.Number, true);
+				DataProvider.StartFilter = DataProvider.KeyFilter(ViewState["RecordKey"]);
 			else
 				SetStartFilter();
 			if (ErrorLabel != null)
@@ -269,7 +269,7 @@ namespace PROJETO.DataPages
 						break;
 					}
 					SaveSucceeded(Item);
-					DataProvider.StartFilter = Dao.PoeColAspas(DataProvider.KeyField) + " = " + Dao.ToSql(Item[Item.GetFieldAliasByFieldName(DataProvider.KeyField)].GetFormattedValue(), FieldType.Number, true);
+					DataProvider.StartFilter = DataProvider.KeyFilter(Item[Item.GetFieldAliasByFieldName(DataProvider.KeyField)].GetValue());
 					PageShow(FormPositioningEnum.Current, false, false, false);
 					break;
 				case "Remove":

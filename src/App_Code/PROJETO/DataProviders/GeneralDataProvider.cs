@@ -49,9 +49,9 @@ namespace PROJETO.DataProviders
 			return Dao.ToSql(ItemField.Type == FieldType.Date ? ItemField.GetFormattedValue(Dao.DateFormat) : ItemField.GetFormattedValue(), ItemField.Type, true);
 		}
 
-		private string KeyFilter(object Key)
+		public string KeyFilter(object Key)
 		{
-			return " WHERE " + Dao.PoeColAspas(KeyField) + " = " + Dao.ToSql(Convert.ToString(Key), FieldType.Number, true);
+			return Dao.PoeColAspas(KeyField) + " = " + Dao.ToSql(Convert.ToString(Key), FieldType.Number, true);
 		}
 
 		private GeneralDataProviderItem LoadItem(DataRow Row)
@@ -81,7 +81,7 @@ namespace PROJETO.DataProviders
 
 		public GeneralDataProviderItem SelectItem(Hashtable Keys)
 		{
-			DataTable Table = Dao.ExecuteQuery("SELECT * FROM " + Dao.PoeColAspas(TableName) + KeyFilter(Keys[Item.GetFieldAliasByFieldName(KeyField)]));
+			DataTable Table = Dao.ExecuteQuery("SELECT * FROM " + Dao.PoeColAspas(TableName) + " WHERE " + KeyFilter(Keys[Item.GetFieldAliasByFieldName(KeyField)]));
 			return Table.Rows.Count == 0 ? null : LoadItem(Table.Rows[0]);
 		}
 
@@ -95,12 +95,12 @@ namespace PROJETO.DataProviders
 
 		public void UpdateItem(GeneralDataProviderItem ChangedItem)
 		{
-			Dao.ExecuteNonQuery("UPDATE " + Dao.PoeColAspas(TableName) + " SET " + String.Join(", ", ChangedItem.Fields.Values.Select(f => Dao.PoeColAspas(f.Name) + " = " + SqlValue(f))) + KeyFilter(ChangedItem.Fields[KeyField].GetValue()));
+			Dao.ExecuteNonQuery("UPDATE " + Dao.PoeColAspas(TableName) + " SET " + String.Join(", ", ChangedItem.Fields.Values.Select(f => Dao.PoeColAspas(f.Name) + " = " + SqlValue(f))) + " WHERE " + KeyFilter(ChangedItem.Fields[KeyField].GetValue()));
 		}
 
 		public void DeleteItem(GeneralDataProviderItem DeletedItem)
 		{
-			Dao.ExecuteNonQuery("DELETE FROM " + Dao.PoeColAspas(TableName) + KeyFilter(DeletedItem.Fields[KeyField].GetValue()));
+			Dao.ExecuteNonQuery("DELETE FROM " + Dao.PoeColAspas(TableName) + " WHERE " + KeyFilter(DeletedItem.Fields[KeyField].GetValue()));
 		}
 	}
 }
