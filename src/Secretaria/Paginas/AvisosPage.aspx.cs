@@ -208,7 +208,7 @@ namespace PROJETO.DataPages
 				ErrorLabel = labError;
 				
 				if (!PageInsert)
-					DisableEnableContros(false);
+					DisableEnableControls(false);
 				
 				base.OnInit(e);
 			}
@@ -321,7 +321,7 @@ namespace PROJETO.DataPages
 
 		}
 
-		public override void DisableEnableContros(Boolean Action)
+		public override void DisableEnableControls(Boolean Action)
 		{
 		CBDistrito.Attributes.Add("EnableEdit","True"); 
 		DatePicker1.Attributes.Add("EnableEdit","True"); 
@@ -338,9 +338,9 @@ namespace PROJETO.DataPages
 				GEditor1.Content = "";
 			}
 			if (!PageInsert && PageState == FormStateEnum.List)
-				DisableEnableContros(false);
+				DisableEnableControls(false);
 			else
-				DisableEnableContros(true);
+				DisableEnableControls(true);
 		}
 
 		public override void ShowInitialValues()

@@ -67,7 +67,7 @@ namespace PROJETO.DataPages
 		public abstract GeneralDataProviderItem LoadItemFromControl(bool EnableValidation);
 		public abstract void DefineMask();
 		public abstract void DefineStartScripts();
-		public abstract void DisableEnableContros(bool Action);
+		public abstract void DisableEnableControls(bool Action);
 		public abstract void ClearFields(bool ShouldClearFields);
 		public abstract void ShowInitialValues();
 		public abstract void ShowFormulas();

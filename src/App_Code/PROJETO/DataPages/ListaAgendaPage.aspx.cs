@@ -196,7 +196,7 @@ namespace PROJETO.DataPages {
             }
             base.AjaxPanel.ResponseScripts.Add("setTimeout(\"RegisterClientValidateScript();\",100);");
             if ((PageInsert == false)) {
-                DisableEnableContros(false);
+                DisableEnableControls(false);
             }
             base.OnInit(e);
         }
@@ -245,9 +245,9 @@ namespace PROJETO.DataPages {
         }
 
         /// <summary>
-        /// DisableEnableContros method.
+        /// DisableEnableControls method.
         /// </summary>
-        public override void DisableEnableContros(bool Action) {
+        public override void DisableEnableControls(bool Action) {
         }
 
         /// <summary>
@@ -257,8 +257,8 @@ namespace PROJETO.DataPages {
             if (ShouldClearFields) {
             }
             if (((PageInsert == false) 
-                        && (PageState == FormStateEnum.Normal))) DisableEnableContros(false);
-            else DisableEnableContros(true);
+                        && (PageState == FormStateEnum.Normal))) DisableEnableControls(false);
+            else DisableEnableControls(true);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace PROJETO.DataPages {
         /// Edit page method.
         /// </summary>
         public override void PageEdit() {
-            DisableEnableContros(true);
+            DisableEnableControls(true);
             base.PageEdit();
         }
 
