@@ -215,18 +215,18 @@ namespace PROJETO.DataPages {
         /// Load item from controls method.
         /// </summary>
         public override DataProviders.GeneralDataProviderItem LoadItemFromControl(bool EnableValidation) {
-            DataProviders.GeneralDataProviderItem Item = ((DataProviders.GeneralProvider)(PageProvider)).GetDataProviderItem(DataProvider);
+            DataProviders.GeneralDataProviderItem Item = PageProvider.GetDataProviderItem(DataProvider);
             if ((PageState != FormStateEnum.Normal)) {
             }
             else {
-                Item = ((DataProviders.GeneralProvider)(PageProvider)).MainProvider.DataProvider.SelectItem(PageNumber, DataProviders.FormPositioningEnum.Current);
+                Item = PageProvider.MainProvider.DataProvider.SelectItem(PageNumber, DataProviders.FormPositioningEnum.Current);
             }
           if ((EnableValidation == true)) {
               InitializeAlias(Item);
               if ((PageState == FormStateEnum.TemporaryStored)) {
                   FillAuxiliarTables();
               }
-              ((DataProviders.GeneralProvider)(PageProvider)).Validate(Item);
+              PageProvider.Validate(Item);
           }
             if ((Item != null)) PageErrors.Add(Item.Errors);
             return Item;
@@ -295,8 +295,8 @@ namespace PROJETO.DataPages {
         /// Event to initialize page alias variables.
         /// </summary>
         public override void InitializeAlias(DataProviders.GeneralDataProviderItem Item) {
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables = new System.Collections.Generic.Dictionary<string, object>();
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Clear();
+            PageProvider.AliasVariables = new System.Collections.Generic.Dictionary<string, object>();
+            PageProvider.AliasVariables.Clear();
             try {
                 if ((Item != null)) {
                     // Id
@@ -442,19 +442,19 @@ namespace PROJETO.DataPages {
                 FuncaoField = "";
             }
 
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("idField", idField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("DataField", DataField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("HorarioField", HorarioField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("EventoField", EventoField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("LocalField", LocalField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("DistritoField", DistritoField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("MesField", MesField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("AnoField", AnoField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("ObjetivoField", ObjetivoField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("PublicoField", PublicoField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("NumeroField", NumeroField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("FuncaoField", FuncaoField);
-            ((DataProviders.GeneralProvider)(PageProvider)).AliasVariables.Add("BasePage", this);
+            PageProvider.AliasVariables.Add("idField", idField);
+            PageProvider.AliasVariables.Add("DataField", DataField);
+            PageProvider.AliasVariables.Add("HorarioField", HorarioField);
+            PageProvider.AliasVariables.Add("EventoField", EventoField);
+            PageProvider.AliasVariables.Add("LocalField", LocalField);
+            PageProvider.AliasVariables.Add("DistritoField", DistritoField);
+            PageProvider.AliasVariables.Add("MesField", MesField);
+            PageProvider.AliasVariables.Add("AnoField", AnoField);
+            PageProvider.AliasVariables.Add("ObjetivoField", ObjetivoField);
+            PageProvider.AliasVariables.Add("PublicoField", PublicoField);
+            PageProvider.AliasVariables.Add("NumeroField", NumeroField);
+            PageProvider.AliasVariables.Add("FuncaoField", FuncaoField);
+            PageProvider.AliasVariables.Add("BasePage", this);
         }
 
         /// <summary>
