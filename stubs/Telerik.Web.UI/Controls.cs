@@ -182,7 +182,7 @@ namespace Telerik.Web.UI
 			base.OnPreRender(e);
 			if (EnableLoadOnDemand && Items.Count == 0)
 			{
-				ItemsRequested?.Invoke(this, new RadComboBoxItemsRequestedEventArgs("", 0, new Dictionary<string, object> { { "ItemsCount", Items.Count } }));
+				ItemsRequested?.Invoke(this, new RadComboBoxItemsRequestedEventArgs("", 0, new Dictionary<string, object>()));
 			}
 		}
 

@@ -156,7 +156,7 @@ namespace PROJETO.DataPages
 			try
 			{
 				if (!String.IsNullOrEmpty(ParamCodAviso))
-					PageProvider.MainProvider.DataProvider.StartFilter = Dao.PoeColAspas("codAviso") + " = " + Dao.ToSql(ParamCodAviso.ToString(), FieldType.Number, true);
+					PageProvider.MainProvider.DataProvider.StartFilter = Dao.PoeColAspas("codAviso") + " = " + Dao.ToSql(ParamCodAviso, FieldType.Number, true);
 				else
 					PageProvider.MainProvider.DataProvider.StartFilter = "1 = 2";
 			}
@@ -276,7 +276,7 @@ namespace PROJETO.DataPages
 			{ 
 				if (RadCheckBox1.Checked.Value)
 				{ 
-					return Boolean.Parse(("true").ToString()); 
+					return true; 
 				} 
 				else 
 				{ 
@@ -296,7 +296,7 @@ namespace PROJETO.DataPages
 			{ 
 				if (!RadCheckBox1.Checked.Value)
 				{ 
-					return Boolean.Parse(("false").ToString()); 
+					return false; 
 				} 
 				else 
 				{ 
@@ -459,7 +459,6 @@ namespace PROJETO.DataPages
 		public override void InitializeAlias(GeneralDataProviderItem Item)
 		{
 			PageProvider.AliasVariables = new Dictionary<string, object>();
-			PageProvider.AliasVariables.Clear(); 
 			#region [Verification Empty String]
 			try
 			{ 
@@ -554,15 +553,12 @@ namespace PROJETO.DataPages
 
 		protected void ___Form1_OnSaveSucceeded(PROJETO.DataProviders.GeneralDataProviderItem Item)
 		{
-			Boolean result = true;
-
 			try
 			{
 				AjaxPanel.ResponseScripts.Add("sweetAlert_SweetAlert1();");
 			}
 			catch(Exception ex)
 			{
-				result = false;
 				PageErrors.Add("Error", ex.Message);
 				ShowErrors();
 			}
@@ -571,7 +567,6 @@ namespace PROJETO.DataPages
 		
 		protected void ___Form1_OnRemoveSucceeded(PROJETO.DataProviders.GeneralDataProviderItem Item)
 		{
-			Boolean result = true;
 			try
 			{
 				String NavigateTo;
@@ -590,7 +585,6 @@ namespace PROJETO.DataPages
 				}
 				catch(Exception ex)
 				{
-					result = false;
 					PageErrors.Add("Error", ex.Message);
 					ShowErrors();
 				}
@@ -600,15 +594,12 @@ namespace PROJETO.DataPages
 
 		protected void ___Form1_OnSaveFailed(PROJETO.DataProviders.GeneralDataProviderItem Item)
 		{
-			Boolean result = true;
-
 			try
 			{
 				AjaxPanel.Alert("Data do aviso já cadastrada!");   
 			}
 			catch(Exception ex)
 			{
-				result = false;
 				PageErrors.Add("Error", ex.Message);
 				ShowErrors();
 			}
@@ -626,7 +617,6 @@ namespace PROJETO.DataPages
 			Boolean AllowFilter = false;
 			if (BasePair.Value!=null)
 				AllowFilter = Convert.ToBoolean(BasePair.Value);
-			int ItemCount = Convert.ToInt32(e.Context["ItemsCount"]); 
 			e.EndOfItems = PageProvider.FillCombo(PageProvider.CBDistritoProvider, sender as RadComboBox, e.NumberOfItems, e.Text, AllowFilter);
 		}
 

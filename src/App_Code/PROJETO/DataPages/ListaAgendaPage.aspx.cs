@@ -296,7 +296,6 @@ namespace PROJETO.DataPages {
         /// </summary>
         public override void InitializeAlias(DataProviders.GeneralDataProviderItem Item) {
             PageProvider.AliasVariables = new System.Collections.Generic.Dictionary<string, object>();
-            PageProvider.AliasVariables.Clear();
             try {
                 if ((Item != null)) {
                     // Id
@@ -811,11 +810,11 @@ namespace PROJETO.DataPages {
                         if (((GetGridProvider(Grid).DataProvider.FiltroAtual != null)
                                     && (GetGridProvider(Grid).DataProvider.FiltroAtual.Trim().Length > 0))) {
                             GetGridProvider(Grid).DataProvider.FiltroAtual = ((("((" 
-                                            + (GetGridProvider(Grid).DataProvider.FiltroAtual + (") AND (" + (base.Dao.PoeColAspas("Data") + (" >= " + (base.Dao.ToSql(new COMPONENTS.Data.DateField("", base.Dao.DateFormat, PROJETO.EnvironmentVariable.ActualDate).GetFormattedValue().ToString(), COMPONENTS.Data.FieldType.Date, true) + ")"))))))) 
+                                            + (GetGridProvider(Grid).DataProvider.FiltroAtual + (") AND (" + (base.Dao.PoeColAspas("Data") + (" >= " + (base.Dao.ToSql(new COMPONENTS.Data.DateField("", base.Dao.DateFormat, PROJETO.EnvironmentVariable.ActualDate).GetFormattedValue(), COMPONENTS.Data.FieldType.Date, true) + ")"))))))) 
                                         + ")");
                         }
                         else {
-                            GetGridProvider(Grid).DataProvider.FiltroAtual = (base.Dao.PoeColAspas("Data") + (" >= " + base.Dao.ToSql(new COMPONENTS.Data.DateField("", base.Dao.DateFormat, PROJETO.EnvironmentVariable.ActualDate).GetFormattedValue().ToString(), COMPONENTS.Data.FieldType.Date, true)));
+                            GetGridProvider(Grid).DataProvider.FiltroAtual = (base.Dao.PoeColAspas("Data") + (" >= " + base.Dao.ToSql(new COMPONENTS.Data.DateField("", base.Dao.DateFormat, PROJETO.EnvironmentVariable.ActualDate).GetFormattedValue(), COMPONENTS.Data.FieldType.Date, true)));
                         }
                     }
                     catch {
