@@ -533,26 +533,26 @@ namespace PROJETO.DataPages {
                     }
                 }
                 Telerik.Web.UI.GridEditableItem editedItem = ((Telerik.Web.UI.GridEditableItem)(e.Item));
-                Telerik.Web.UI.RadDatePicker Grid1_GridColumn1 = (editedItem.EditManager.GetColumnEditor("GridColumn1") as Telerik.Web.UI.GridDateTimeColumnEditor).PickerControl;
-                Grid1_GridColumn1.Width = System.Web.UI.WebControls.Unit.Pixel(78);
-                Grid1_GridColumn1.DateInput.Attributes.Add("data-validation-engine", "validate[funcCall[GridColumn1_Validation]]");
-                Grid1_GridColumn1.DateInput.Attributes.Add("data-validation-message", "Data não pode ser vazio!");
-                PROJETO.Mask.SetMask(Grid1_GridColumn1.DateInput, "dd/MM/yyyy", 10, false);
-                Grid1_GridColumn1.DateInput.Attributes.Add("onblur", "OnMaskBlur();");
-                Grid1_GridColumn1.DateInput.Attributes.Add("isGrid", "true");
-                ApplyMasks(Grid1_GridColumn1.DateInput);
-                System.Web.UI.WebControls.TextBox Grid1_GridColumn2 = (editedItem.EditManager.GetColumnEditor("GridColumn2") as Telerik.Web.UI.GridTextBoxColumnEditor).TextBoxControl;
-                Grid1_GridColumn2.Width = System.Web.UI.WebControls.Unit.Pixel(78);
-                Grid1_GridColumn2.Attributes.Add("data-validation-engine", "validate[funcCall[GridColumn2_Validation]]");
-                Grid1_GridColumn2.Attributes.Add("data-validation-message", "Evento não pode ser vazio!");
-                System.Web.UI.WebControls.TextBox Grid1_GridColumn3 = (editedItem.EditManager.GetColumnEditor("GridColumn3") as Telerik.Web.UI.GridTextBoxColumnEditor).TextBoxControl;
-                Grid1_GridColumn3.Width = System.Web.UI.WebControls.Unit.Pixel(78);
-                System.Web.UI.WebControls.TextBox Grid1_GridColumn4 = (editedItem.EditManager.GetColumnEditor("GridColumn4") as Telerik.Web.UI.GridTextBoxColumnEditor).TextBoxControl;
-                Grid1_GridColumn4.Width = System.Web.UI.WebControls.Unit.Pixel(78);
-                PROJETO.Mask.SetMask(Grid1_GridColumn4, "@!", 45, false);
-                Grid1_GridColumn4.Attributes.Add("onblur", "OnMaskBlur();");
-                Grid1_GridColumn4.Attributes.Add("isGrid", "true");
-                ApplyMasks(Grid1_GridColumn4);
+                Telerik.Web.UI.RadDatePicker dataPicker = (editedItem.EditManager.GetColumnEditor("GridColumn1") as Telerik.Web.UI.GridDateTimeColumnEditor).PickerControl;
+                dataPicker.Width = System.Web.UI.WebControls.Unit.Pixel(78);
+                dataPicker.DateInput.Attributes.Add("data-validation-engine", "validate[funcCall[GridColumn1_Validation]]");
+                dataPicker.DateInput.Attributes.Add("data-validation-message", "Data não pode ser vazio!");
+                PROJETO.Mask.SetMask(dataPicker.DateInput, "dd/MM/yyyy", 10, false);
+                dataPicker.DateInput.Attributes.Add("onblur", "OnMaskBlur();");
+                dataPicker.DateInput.Attributes.Add("isGrid", "true");
+                ApplyMasks(dataPicker.DateInput);
+                System.Web.UI.WebControls.TextBox eventoTextBox = (editedItem.EditManager.GetColumnEditor("GridColumn2") as Telerik.Web.UI.GridTextBoxColumnEditor).TextBoxControl;
+                eventoTextBox.Width = System.Web.UI.WebControls.Unit.Pixel(78);
+                eventoTextBox.Attributes.Add("data-validation-engine", "validate[funcCall[GridColumn2_Validation]]");
+                eventoTextBox.Attributes.Add("data-validation-message", "Evento não pode ser vazio!");
+                System.Web.UI.WebControls.TextBox objetivoTextBox = (editedItem.EditManager.GetColumnEditor("GridColumn3") as Telerik.Web.UI.GridTextBoxColumnEditor).TextBoxControl;
+                objetivoTextBox.Width = System.Web.UI.WebControls.Unit.Pixel(78);
+                System.Web.UI.WebControls.TextBox publicoTextBox = (editedItem.EditManager.GetColumnEditor("GridColumn4") as Telerik.Web.UI.GridTextBoxColumnEditor).TextBoxControl;
+                publicoTextBox.Width = System.Web.UI.WebControls.Unit.Pixel(78);
+                PROJETO.Mask.SetMask(publicoTextBox, "@!", 45, false);
+                publicoTextBox.Attributes.Add("onblur", "OnMaskBlur();");
+                publicoTextBox.Attributes.Add("isGrid", "true");
+                ApplyMasks(publicoTextBox);
                 base.AjaxPanel.ResponseScripts.Add("jQuery(\"#Grid1\").validationEngine();");
                 GridItemCreatedFinished(sender, e);
             }
