@@ -270,7 +270,7 @@ namespace PROJETO.DataPages
 		}
 		#endregion
 		
-		public Boolean Enable_Formula_1042715900()
+		public Boolean Enable_Formula_CBDistrito()
 		{ 
 			if (PageState != FormStateEnum.List) 
 			{ 
@@ -290,7 +290,7 @@ namespace PROJETO.DataPages
 		} 
 
 
-		public Boolean Disable_Formula_218341422()
+		public Boolean Disable_Formula_CBDistrito()
 		{ 
 			if (PageState != FormStateEnum.List) 
 			{ 
@@ -364,7 +364,7 @@ namespace PROJETO.DataPages
 			Label21.Text = Label21.Text.Replace(">", "&gt;");
 			try
 			{ 
-				 CBDistrito.Enabled = Enable_Formula_1042715900(); 
+				 CBDistrito.Enabled = Enable_Formula_CBDistrito(); 
 				 
 				 
 			}
@@ -373,7 +373,7 @@ namespace PROJETO.DataPages
 			
 			try
 			{ 
-				 CBDistrito.Enabled = Disable_Formula_218341422(); 
+				 CBDistrito.Enabled = Disable_Formula_CBDistrito(); 
 				 
 				 
 			}
