@@ -6,7 +6,6 @@ using COMPONENTS.Data;
 using PROJETO.DataProviders;
 using PROJETO.EntityClasses;
 using PROJETO.DataSources;
-using System.Data.SqlClient;
 using System.Data.Common;
 using System.Linq;
 using PROJETO.DataClasses;
